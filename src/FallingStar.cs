@@ -28,7 +28,7 @@ public class FallingStar : MonoBehaviour
 		if(col.transform.name == "Player") 
 			GetThis(col.gameObject);
 		else if(col.transform.tag == "Obstacle") 
-			Destroy(col.gameObject);
+			col.GetComponent<MeteorScript>().DestroyThis(false);
 	}
 	
 	public virtual void GetThis(GameObject gObj) 

@@ -198,9 +198,8 @@ public class MainMenuGUI : MonoBehaviour
                 }
                 if(GUI.Button(new Rect((Screen.width/2)-160*screenSizeMultiplier.x,Screen.height/2*0.88f,buttonDefaultSize.x,buttonDefaultSize.y),"SFX",guiButton)) {
 					if (sfx) GetComponent<AudioSource>().PlayOneShot(buttonSFX);
-                    // The local sfx copy is not refreshed here, so button sounds in this menu keep
-                    // following the value read in Start.
                     GameController.playSFX = !GameController.playSFX;
+                    sfx = GameController.playSFX;
                 }
                 //sensivity
                 GUI.Box(new Rect(Screen.width/2 - 200*screenSizeMultiplier.x,Screen.height/2*1.2f,400*screenSizeMultiplier.x,50*screenSizeMultiplier.y),"",guiButton);
@@ -248,8 +247,10 @@ public class MainMenuGUI : MonoBehaviour
                     // Input is forced to upper case and capped at 3 characters by the field's max
                     // length.
                     gameController.playerName = GUI.TextField(new Rect(Screen.width/2 - 160, Screen.height/2 - 75,320,50),gameController.playerName.ToUpper(),3,guiHighscoreName);
-                    // An invisible button drawn over the name field; its click does nothing.
-                    if(GUI.Button(new Rect(Screen.width/2 - 160, Screen.height/2 - 75,320,50),"",GUIStyle.none)) {}
+                    // An invisible button drawn over the name field; a tap opens the on-screen keyboard.
+                    if(GUI.Button(new Rect(Screen.width/2 - 160, Screen.height/2 - 75,320,50),"",GUIStyle.none)) {
+                        if(showKeyboard) OpenKeyboard();
+                    }
                     // When a keyboard was opened, its text replaces the field value every frame,
                     // bypassing the upper-case and length limits above.
                     if(keyboard != null) gameController.playerName = keyboard.text;
