@@ -54,7 +54,8 @@ public static class Program
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
-    /// <summary>Clicks a point, the control that the last frame drew with that text, or the GUITexture of that name.</summary>
+    /// <summary>Clicks a point, the control that the last frame drew with that text, or the GUITexture of that name,
+    /// then runs one more frame so that the screen shows what the click did.</summary>
     static void Click(string target)
     {
         var xy = target.Split(' ');
