@@ -35,6 +35,7 @@ public class FallingStar : MonoBehaviour
 	{
 		Instantiate(getFallingStar_FX, transform.position, Random.rotation);
 		gObj.GetComponent<PlayerController>().GetFallingStar();
+		Destroy(gameObject);
 	}
 	
 	public virtual void Main() {}

@@ -66,8 +66,8 @@ public class ObstacleSpawner : MonoBehaviour {
 	public virtual GameObject RandomObstaclePrefab()
 	{
 		GameObject result = null;
-		int total = 0;
-		foreach (float chance in obstacleChances) total = (int)(total + chance);
+		float total = 0;
+		foreach (float chance in obstacleChances) total += chance;
 
 		float rnd = Random.value * total;
 		for (int i = 0, n = obstacleChances.Length; i < n; i++)

@@ -45,7 +45,7 @@ public class RuleTests : GameTest
         Assert.Equal(600f, player.playerCurrentDistance);
         Assert.DoesNotContain(pyramid, Engine.objects);
         player.playerHealth = 2;
-        Meet(powerUps[4]);
+        Assert.DoesNotContain(Meet(powerUps[4]), Engine.objects);
         Meet(powerUps[4]);
         Assert.Equal(3, player.playerHealth);
     }
@@ -173,6 +173,8 @@ public class RuleTests : GameTest
     [Fact]
     public void Spawners_pick_by_weight_and_keep_the_obstacle_cap()
     {
+        Obstacles.obstacleChances = new float[] { 0.5f, 0, 0.5f, 0 };
+        Assert.Contains(Obstacles.obstaclePrefabs[2], Enumerable.Range(0, 50).Select(_ => Obstacles.RandomObstaclePrefab()));
         Obstacles.obstacleChances = new float[] { 0, 0, 1, 0 };
         PowerUps.powerUpChances = new float[] { 0, 0, 0, 0, 0, 2, 0, 0 };
         Assert.Same(Obstacles.obstaclePrefabs[2], Obstacles.RandomObstaclePrefab());
