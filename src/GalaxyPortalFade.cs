@@ -39,8 +39,8 @@ public class GalaxyPortalFade : MonoBehaviour {
             guiTexture.color = c;
             yield return null;
         }
-        ((ObstacleSpawner)GameObject.Find("Obstacle Spawner").GetComponent(typeof(ObstacleSpawner))).pauseSpawning = false;
-        ((PowerUpSpawner)GameObject.Find("PowerUp Spawner").GetComponent(typeof(PowerUpSpawner))).pauseSpawning = false;
+        GameObject.Find("Obstacle Spawner").GetComponent<ObstacleSpawner>().pauseSpawning = false;
+        GameObject.Find("PowerUp Spawner").GetComponent<PowerUpSpawner>().pauseSpawning = false;
         yield return null;
         Destroy(gameObject);
     }
