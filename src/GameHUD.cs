@@ -38,7 +38,6 @@ public class GameHUD : MonoBehaviour {
         haloExtraProtection = playerControllerScript.haloExtraProtection;
         playerHealth = playerControllerScript.playerHealth;
         playerCurrentDistance = playerControllerScript.playerCurrentDistance;
-        playerHealth = playerControllerScript.playerHealth;
         activeWormholes = playerControllerScript.activeWormholes;
 		// Throttles the distance text to one refresh per scoreUpdateDelay seconds, 0.5 by default,
 		// rather than every frame.
@@ -118,11 +117,8 @@ public class GameHUD : MonoBehaviour {
             for (var i = 0; i < playerHealths.Length; i++) {
                 playerHealths[i].pixelInset = MultiplyRectByFloat(playerHealths[i].pixelInset,screenSizeMultiplier.x);
             }
-            var j = 0;
-            var len = wormholes.Length;
-            while(j < len) {
-                wormholes[j].pixelInset = MultiplyRectByFloat(wormholes[j].pixelInset,screenSizeMultiplier.x);
-                j++;
+            for (var i = 0; i < wormholes.Length; i++) {
+                wormholes[i].pixelInset = MultiplyRectByFloat(wormholes[i].pixelInset,screenSizeMultiplier.x);
             }
             scoreShell.pixelInset = MultiplyRectByFloat(scoreShell.pixelInset,screenSizeMultiplier.x);
             wormholesShell.pixelInset = MultiplyRectByFloat(wormholesShell.pixelInset,screenSizeMultiplier.x);

@@ -66,8 +66,7 @@ public class GlassWallScript : MonoBehaviour
 	{
 		wallGlass.gameObject.SetActive(false);
 		
-		Renderer[] childRenderers = null;
-		childRenderers = wallGlassBroke.GetComponentsInChildren<Renderer>();
+		Renderer[] childRenderers = wallGlassBroke.GetComponentsInChildren<Renderer>();
 		
 		foreach(Renderer r in childRenderers) 
 			r.enabled = true;

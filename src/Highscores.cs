@@ -26,19 +26,17 @@ public class Highscores : MonoBehaviour {
     }
 
     public virtual void AddScore (string name, int score) {
-		var _score = score;
-		var _name = name;
-		int _tempScore = default(int);
+		int _tempScore = 0;
 		string _tempName = null;
 		for (var i = 0; i < 10; i++)
 		{
 			// Strict greater-than puts a new score below any equal scores already in the table.
-			if (_score > highscores[i])
+			if (score > highscores[i])
 			{
 				_tempName = names[i];
-				names[i] = _name;
+				names[i] = name;
 				_tempScore = highscores[i];
-				highscores[i] = _score;
+				highscores[i] = score;
 				// Moves every later entry down one slot, and the tenth entry is dropped.
 				for (var j = i + 1; j < 10; j++)
 				{

@@ -18,9 +18,7 @@ public class MeteorScript : MonoBehaviour
 	{
 		if(!isVolcanoMeteor)
 		{
-			float meteorScale;
-			
-			meteorScale  = Random.Range(1.5f, 4f);
+			float meteorScale = Random.Range(1.5f, 4f);
 			// Difficulty enlarges meteors: at difficulty 10 a roll of 2 becomes a scale of 3.
 			meteorScale += GameController.difficulty / 10f;
 			
