@@ -14,9 +14,9 @@ public class FXScript : MonoBehaviour
 	{
 		// LateUpdate runs after the player has moved this frame, so the wormhole stays on the ship
 		// without lagging a frame.
-		if(isWormhole == true) transform.position = GameObject.Find("Player").transform.position; //if this is a wormhole, keep the position updated to the player
+		if(isWormhole) transform.position = GameObject.Find("Player").transform.position; //if this is a wormhole, keep the position updated to the player
 		// Runs every frame; once no particles remain alive the whole object is destroyed, so the
 		// effect cleans itself up without outside calls.
-		if(particleSystem.IsAlive() != true) Destroy(gameObject); //if the particle system has died, destroy the object
+		if(!particleSystem.IsAlive()) Destroy(gameObject); //if the particle system has died, destroy the object
 	}
 }

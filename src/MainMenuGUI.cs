@@ -65,17 +65,17 @@ public class MainMenuGUI : MonoBehaviour
                 if (playLink.enabled) {
                     // Link textures are clicked by testing the mouse position against their screen
                     // rect, since a GUITexture gives no click callback.
-                    if (playLink.GetScreenRect().Contains(Input.mousePosition) && Input.GetMouseButtonDown(0)==true) {
+                    if (playLink.GetScreenRect().Contains(Input.mousePosition) && Input.GetMouseButtonDown(0)) {
                         Application.OpenURL("https://play.google.com/store/apps/details?id=com.TelleVan.Astronaut&feature=more_from_developer");
                     }
                 }
                 if (twLink.enabled) {
-                    if (twLink.GetScreenRect().Contains(Input.mousePosition) && Input.GetMouseButtonDown(0)==true) {
+                    if (twLink.GetScreenRect().Contains(Input.mousePosition) && Input.GetMouseButtonDown(0)) {
                         Application.OpenURL("http://www.twitter.com/tellevan");
                     }
                 }
                 if (fbLink.enabled) {
-                    if (fbLink.GetScreenRect().Contains(Input.mousePosition) && Input.GetMouseButtonDown(0)==true) {
+                    if (fbLink.GetScreenRect().Contains(Input.mousePosition) && Input.GetMouseButtonDown(0)) {
                         Application.OpenURL("http://www.facebook.com/tellevan");
                     }
                 }
