@@ -7,8 +7,6 @@ public class AchievementManagerScript : MonoBehaviour {
 	
 	bool traveled500km = false;
 	
-	//------------------NEW METHODS-------------------//
-	
 	public void Traveled500km()
 	{
 		// The flag makes the message fire only once per instance, however often this is called.
