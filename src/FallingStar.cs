@@ -37,6 +37,4 @@ public class FallingStar : MonoBehaviour
 		gObj.GetComponent<PlayerController>().GetFallingStar();
 		Destroy(gameObject);
 	}
-	
-	public virtual void Main() {}
 }

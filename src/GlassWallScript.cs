@@ -71,6 +71,4 @@ public class GlassWallScript : MonoBehaviour
 		foreach(Renderer r in childRenderers) 
 			r.enabled = true;
 	}
-	
-	public virtual void Main() {}
 }

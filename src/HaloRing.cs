@@ -54,6 +54,4 @@ public class HaloRing : MonoBehaviour
     {
 	    Destroy(gameObject); 
     }
-    
-    public virtual void Main() {}
 }

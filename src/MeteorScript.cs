@@ -69,6 +69,4 @@ public class MeteorScript : MonoBehaviour
 		ObstacleSpawner.globalObstacleCount--;
 		Destroy(gameObject); 
 	}
-	
-	public virtual void Main() {}
 }

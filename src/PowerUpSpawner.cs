@@ -68,6 +68,4 @@ public class PowerUpSpawner : MonoBehaviour
 		
 		return prefabToReturn;
 	}
-	
-	public virtual void Main() {}
 }

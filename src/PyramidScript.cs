@@ -53,6 +53,4 @@ public class PyramidScript : MonoBehaviour
 		
 		yield return null;
 	}
-	
-	public virtual void Main() {}
 }

@@ -31,6 +31,4 @@ public class SpaceGemScript : MonoBehaviour
 			Destroy(gameObject);
 		}
 	}
-	
-	public virtual void Main() {}
 }

@@ -17,6 +17,4 @@ public class WallGlassOpening : MonoBehaviour
 		if(col.tag == "Player")
 			playerOnOpening = true;
 	}
-	
-	public virtual void Main() {}
 }

@@ -57,6 +57,4 @@ public class WormholeScript : MonoBehaviour
 		ObstacleSpawner.globalObstacleCount--;
 		Destroy(gameObject); 
 	}
-	
-	public virtual void Main() {}
 }
